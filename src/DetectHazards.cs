@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class DetectHazards : MonoBehaviour
+{
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        // Reacts only to colliders tagged exactly "Hazard".
+        if (collision.tag == "Hazard")
+        {
+            Die();
+        }
+    }
+    void Die()
+    {
+    }
+}
