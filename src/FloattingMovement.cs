@@ -79,7 +79,7 @@ public class FloattingMovement : MovementShellBase
                 m_bubbleManager.DeleteBubble();
             }
 
-            m_pIsFloatting = true;
+            m_pIsFloatting = m_isFloatting;
         }
         else
         {
