@@ -74,6 +74,8 @@ public class BubbleManager : MonoBehaviour
         // remember the init variables
         m_initPosition = transform.localPosition;
         m_initScale = transform.localScale;
+        m_coveredDist = 0.0f;
+        m_coveredScale = 0.0f;
 
         // calculate the total distance to the target
         m_fracTime = Vector3.Distance(m_initPosition, m_targetTransform.localPosition);
@@ -103,17 +105,16 @@ public class BubbleManager : MonoBehaviour
         m_particleChild.GetComponent<ParticleSystem>().Play();
         Debug.Log("youhouuuuuuuuu");
 
+        // Sound 
+        SoundManager.instance.BubblesDisappear();
 
-        // Invoke still fires on a disabled component, so DeleteFx runs 20 seconds later and plays
-        // the pop sound then.
+        // Invoke still fires on a disabled component, so DeleteFx hides the particles 20 seconds
+        // later.
         Invoke("DeleteFx", 20f); ;
     }
 
     void DeleteFx()
     {
         m_particleChild.gameObject.SetActive(false);
-
-        // Sound 
-        SoundManager.instance.BubblesDisappear();
     }
 }

@@ -11,9 +11,8 @@ public class CameraFollow : MonoBehaviour
     Vector3 smoothPosition;
     void Update()
     {
-        // X settles at target.x + xOffset, but y settles at target.y + yOffset / smoothFactor,
-        // because yOffset is re-added each frame. For example, 0.5 / 0.05 = 10.
-        smoothPosition = Vector3.Lerp(transform.position, target.position + new Vector3(xOffset, 0), smoothFactor);
-        transform.position = new Vector3(smoothPosition.x, smoothPosition.y + yOffset, zOffset);
+        // Settles at the target plus its offsets.
+        smoothPosition = Vector3.Lerp(transform.position, target.position + new Vector3(xOffset, yOffset), smoothFactor);
+        transform.position = new Vector3(smoothPosition.x, smoothPosition.y, zOffset);
     }
 }

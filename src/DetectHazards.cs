@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class DetectHazards : MonoBehaviour
 {
@@ -12,5 +13,7 @@ public class DetectHazards : MonoBehaviour
     }
     void Die()
     {
+        // Restarts the level.
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }

@@ -2,14 +2,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Holds no logic; nothing here keeps the object across scene loads.
+/// Keeps its object across scene loads.
 /// </summary>
 public class DontDestroyOnLoad : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
     {
-
+        DontDestroyOnLoad(gameObject);
     }
 
     // Update is called once per frame

@@ -16,8 +16,7 @@ public class MovingPlatform : MonoBehaviour
 
     void Start()
     {
-        // Direction is fixed at start, so moving either end point at runtime does not change the
-        // path.
+        // Direction of travel from the start to the destination.
         moveDirection = (destinationPosition.position - initialPosition.position).normalized;
     }
 
@@ -25,18 +24,16 @@ public class MovingPlatform : MonoBehaviour
     {
         if (activated)
         {
-            // The platform stops within 0.01 units of the destination; one frame of speed times
-            // deltaTime can step past it and then keep going.
+            // The step stops on the destination.
             if (Vector3.Distance(transform.position, destinationPosition.position) > 0.01f)
             {
-                transform.position += moveDirection * speed * Time.deltaTime;
+                transform.position = Vector3.MoveTowards(transform.position, destinationPosition.position, speed * Time.deltaTime);
             }
         }
         else if (Vector3.Distance(transform.position, initialPosition.position) > 0.01f)
         {
-            // Returning uses the reversed start direction, so the platform only travels along the
-            // line between the two points.
-            transform.position -= moveDirection * speed * Time.deltaTime;
+            // Returning stops on the start.
+            transform.position = Vector3.MoveTowards(transform.position, initialPosition.position, speed * Time.deltaTime);
         }
     }
 

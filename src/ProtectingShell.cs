@@ -27,6 +27,11 @@ public class ProtectingShell : MovementShellBase
             insideShell = false;
         }
 
+        if (insideShell && !hiding)
+        {
+            StartCoroutine(HandleShellHiding());
+        }
+
         _moveAmount.x *= speedModifier;
 
         //The time between 2 inputs. will be used to not override the enter shell animation

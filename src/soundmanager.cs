@@ -119,16 +119,15 @@ public class SoundManager : MonoBehaviour
     //when player presses space to make his shield appear
     public void BubblesAppear()
     {
-        // Range(0, 1) always returns 0, so the first bubble clip always plays.
-        int randomType = UnityEngine.Random.Range(0, 1);
+        // The int Range max is exclusive, so this picks one of the first two clips.
+        int randomType = UnityEngine.Random.Range(0, 2);
         PlaySound(bubblesSounds[randomType]);
     }
     //when palayer enables the shield and it pops
     public void BubblesDisappear()
     {
-        // This always returns Length - 2. For example, 5 clips give index 3, so at least two clips
-        // are needed.
-        int randomType = UnityEngine.Random.Range(bubblesSounds.Length - 2, bubblesSounds.Length - 1);
+        // One of the last two clips, so at least two clips are needed.
+        int randomType = UnityEngine.Random.Range(bubblesSounds.Length - 2, bubblesSounds.Length);
         PlaySound(bubblesSounds[randomType]);
     }
 
@@ -146,15 +145,15 @@ public class SoundManager : MonoBehaviour
     //when player drops a shell
     public void DroppingShell()
     {
-        // The last clip is never chosen. For example, 4 clips give indices 0 to 2.
-        int randomType = UnityEngine.Random.Range(0, shellsSounds.Length - 1);
+        // Any clip of the array; the int Range max is exclusive.
+        int randomType = UnityEngine.Random.Range(0, shellsSounds.Length);
         PlaySound(shellsSounds[randomType]);
     }
     //when player touches the shell and collects it
     public void WearShell()
     {
-        // Same exclusive bound: the last gear clip is never picked.
-        int randomType = UnityEngine.Random.Range(0, gearSounds.Length - 1);
+        // Any clip of the array.
+        int randomType = UnityEngine.Random.Range(0, gearSounds.Length);
         PlaySound(gearSounds[randomType]);
     }
 
@@ -169,6 +168,7 @@ public class SoundManager : MonoBehaviour
             AudioClip stepSound = footstepSounds[randomType];
             footStepsSource.clip = stepSound;
             footStepsSource.Play();
+            StartCoroutine(WaitForFootSteps(stepSound.length));
         }
     }
     /// <summary>
