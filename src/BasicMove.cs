@@ -144,12 +144,20 @@ public class BasicMove : MonoBehaviour
     }
 
     /// <summary>
-    /// The nearer hit of the rays from both ends of an edge, reaching _distance past the box.
+    /// The nearest hit of the rays from both ends and the middle of an edge, reaching _distance
+    /// past the box.
     /// </summary>
     RaycastHit2D Cast(Vector2 _middle, Vector2 _direction, float _distance, Vector2 _spread)
     {
-        RaycastHit2D _first = Physics2D.Raycast(_middle - _spread, _direction, _distance + m_skin);
-        RaycastHit2D _second = Physics2D.Raycast(_middle + _spread, _direction, _distance + m_skin);
-        return (!_first || (_second && _second.distance < _first.distance)) ? _second : _first;
+        RaycastHit2D _nearest = default;
+        for (int i = -1; i <= 1; i++)
+        {
+            RaycastHit2D _hit = Physics2D.Raycast(_middle + _spread * i, _direction, _distance + m_skin);
+            if (_hit && (!_nearest || _hit.distance < _nearest.distance))
+            {
+                _nearest = _hit;
+            }
+        }
+        return _nearest;
     }
 }
