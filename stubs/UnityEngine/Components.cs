@@ -73,7 +73,6 @@ namespace UnityEngine
         public int positionCount { get => m_positions.Length; set => Array.Resize(ref m_positions, value); }
 
         public void SetPosition(int index, Vector3 position) => m_positions[index] = position;
-        public Vector3 GetPosition(int index) => m_positions[index];
     }
 
     /// <summary>
@@ -105,7 +104,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public Vector2 normal;
         public float distance;
 
@@ -136,7 +134,7 @@ namespace UnityEngine
                     && Slab(origin.y, direction.y, min.y, max.y, Vector2.up, ref enter, ref exit, ref normal)
                     && (!nearest || enter < nearest.distance))
                 {
-                    nearest = new RaycastHit2D { collider = box, point = origin + direction * enter, normal = normal, distance = enter };
+                    nearest = new RaycastHit2D { collider = box, normal = normal, distance = enter };
                 }
             }
             return nearest;
