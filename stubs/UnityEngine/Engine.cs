@@ -239,7 +239,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Space,
         Escape
     }
 
