@@ -154,11 +154,15 @@ public class FloattingMovement : MovementShellBase
     }
     public void AnimBubble()
     {
-        // A zero direction spawns no bubble and does not start floating.
+        // A zero direction spawns no bubble and ends the activation, so the player moves again.
         if (m_floattingDirection.magnitude != 0f)
         {
             m_bubbleManager.SpawnBubble();
             FloatNow();
+        }
+        else
+        {
+            m_activated = false;
         }
     }
 

@@ -170,6 +170,9 @@ public class JobTests
         Assert.DoesNotContain("play appear", m_output.ToString());
         Assert.Equal(0.5f, Player.position.y, 3);
         Play(ToLevel + WearBubble + "1 Jump;5;10 Use Shell, Vertical=1");
+        float x = Player.position.x;
+        Then("12 Horizontal=1");
+        Assert.Equal(x + 1f, Player.position.x, 2);
         Assert.Null(GameObject.Find("Aim(Clone)"));
     }
 
