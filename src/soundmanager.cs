@@ -162,7 +162,8 @@ public class SoundManager : MonoBehaviour
     {
         // Stored for WaitForFootSteps, which stops the source as soon as walking turns false.
         walking = _walking;
-        if (step == true)
+        // Only walking plays a step.
+        if (step == true && _walking)
         {
             int randomType = UnityEngine.Random.Range(0, 2);
             AudioClip stepSound = footstepSounds[randomType];

@@ -87,7 +87,8 @@ public class JobTests
         // One step clip lasts half a second: it plays once in 30 frames.
         Assert.Equal(2, Play(ToLevel + "30 Horizontal=1").Split("play step").Length);
         Assert.Equal(2.5f, Player.position.x, 2);
-        Then("1 Horizontal=-1, Jump;20");
+        // Stopping once the step has ended plays no step.
+        Assert.DoesNotContain("play step", Then("1 Horizontal=1;1 Horizontal=-1, Jump;20"));
         Assert.True(Player.GetChild(0).GetComponent<SpriteRenderer>().flipX);
         Assert.True(Player.position.y > 2f);
         Assert.False(BasicMove.instance.grounded);
@@ -169,10 +170,10 @@ public class JobTests
         Play(ToLevel + WearBubble + "20 Use Shell, Horizontal=1;30");
         Assert.DoesNotContain("play appear", m_output.ToString());
         Assert.Equal(0.5f, Player.position.y, 3);
-        Play(ToLevel + WearBubble + "1 Jump;5;10 Use Shell, Vertical=1");
         float x = Player.position.x;
         Then("12 Horizontal=1");
         Assert.Equal(x + 1f, Player.position.x, 2);
+        Play(ToLevel + WearBubble + "1 Jump;5;10 Use Shell, Vertical=1");
         Assert.Null(GameObject.Find("Aim(Clone)"));
     }
 
