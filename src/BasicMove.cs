@@ -19,7 +19,7 @@ public class BasicMove : MonoBehaviour
     public Animator animator;
 
     /// <summary>
-    /// The last shell touched, worn or not.
+    /// The last shell touched or worn.
     /// </summary>
     public GameObject shell;
     public CollisionData collisionData;

@@ -123,7 +123,7 @@ public class ShellManager : MonoBehaviour
         {
             Debug.Log("hey basimoved updated !!!!");
             // The player's shell reference becomes the last shell touched, even if it is never
-            // picked. FloattingMovement finds "Bulle" through it.
+            // picked; AttachSelf sets it to the worn shell.
             m_playerMove.shell = gameObject;
             m_foundPlayer = true;
         }
@@ -161,6 +161,8 @@ public class ShellManager : MonoBehaviour
     {
         // Marks the player as wearing this shell type; RemoveSelf restores -1.
         m_playerMove.currentShellMovement = m_shellType;
+        // The worn shell, where FloattingMovement finds "Bulle".
+        m_playerMove.shell = gameObject;
         transform.SetParent(m_playerMove.transform);
         m_renderer.flipX = m_playerMove.IsAnimationRotated();
 

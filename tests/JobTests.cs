@@ -123,6 +123,9 @@ public class JobTests
         Assert.Contains("play drop", Then("1 Leave Shell"));
         Assert.Equal(-1, BasicMove.instance.currentShellMovement);
         Assert.Null(shell.parent);
+        // The bubble shell picked up after stepping off a shell dropped beside it.
+        Play(ToLevel + "48 Horizontal=1;1 Use Shell;15;106 Horizontal=1;1 Leave Shell;5;10 Horizontal=-1;5;1 Use Shell;20");
+        Assert.Equal(1, BasicMove.instance.currentShellMovement);
     }
 
     [Fact]
