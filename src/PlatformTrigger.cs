@@ -31,14 +31,13 @@ public class PlatformTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// The press sets the trigger's own animator while release clears the platform's animator, so
-    /// the two flags can differ.
+    /// The release clears the button's own animator, which the press set.
     /// </summary>
     private void OnTriggerExit2D(Collider2D collision)
     {
         if (collision.tag == "Player" || collision.tag == "Coquille")
         {
-            parentPlatform.animator.SetBool("on", false);
+            animator.SetBool("on", false);
             parentPlatform.activated = false;
         }
     }

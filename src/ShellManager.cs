@@ -131,8 +131,11 @@ public class ShellManager : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D _collider)
     {
-        // Any collider leaving clears the flag, not only the player.
-        m_foundPlayer = false;
+        // Only the player leaving clears the flag.
+        if (_collider.CompareTag("Player"))
+        {
+            m_foundPlayer = false;
+        }
     }
 
     void RemoveSelf()
@@ -159,6 +162,12 @@ public class ShellManager : MonoBehaviour
 
     void AttachSelf()
     {
+        // Another shell in range was attached first by the same press.
+        if (m_playerMove.currentShellMovement != -1)
+        {
+            m_picked = false;
+            return;
+        }
         // Marks the player as wearing this shell type; RemoveSelf restores -1.
         m_playerMove.currentShellMovement = m_shellType;
         // The worn shell, where FloattingMovement finds "Bulle".
