@@ -89,8 +89,10 @@ public static class Program
         {
             GameObject tutorial = new GameObject("Tutorial");
             Tutorial slides = tutorial.AddComponent<Tutorial>();
-            slides.animator = tutorial.AddComponent<Animator>();
+            // The fade's animator first: FadeAnimation plays it.
             slides.animatorFadeOut = tutorial.AddComponent<Animator>();
+            slides.animator = tutorial.AddComponent<Animator>();
+            tutorial.AddComponent<FadeAnimation>();
         }
         else if (index == 3)
         {

@@ -35,9 +35,7 @@ public class Tutorial : MonoBehaviour
         {
             FadeToLevel(3);
             animatorFadeOut.SetTrigger("FadeOut");
-            // Loads index 3 in the same frame as the fade trigger. levelToLoad is also 3, so
-            // OnFadeComplete targets the same scene.
-            SceneManager.LoadScene(3); // Pour l'instant: Tuto
+            // OnFadeComplete loads levelToLoad once the fade ends.
         }
     }
 

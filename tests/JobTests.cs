@@ -14,7 +14,7 @@ public class JobTests
     /// <summary>
     /// From the menu through the story and the tutorial into the level.
     /// </summary>
-    const string ToLevel = "1 Space;61;1 Space;1;1 Space;1;1 Space;1;1 Space;1;1 Space;1;1 Space;1;";
+    const string ToLevel = "1 Space;61;1 Space;1;1 Space;1;1 Space;1;1 Space;1;1 Space;1;1 Space;61;";
 
     /// <summary>
     /// In the level: over the button onto the platform, landing at x = 15.08.
@@ -78,7 +78,7 @@ public class JobTests
         Assert.Equal(1, GameObject.Find("Cinematics").GetComponent<Cinematics>().slideNumber);
         Assert.Contains("scene 2 Tutorial", Then("1 Space;1;1 Space;1;1 Space;1;1 Space;1"));
         Assert.Equal(3, GameObject.Find("Tutorial").GetComponent<Tutorial>().slideNumber);
-        Assert.Contains("scene 3 Game", Then("1 Space;1"));
+        Assert.Contains("scene 3 Game", Then("1 Space;60"));
     }
 
     [Fact]
