@@ -11,11 +11,11 @@ public class BubbleManager : MonoBehaviour
     public Transform m_targetTransform = null;
 
     /// <summary>
-    /// m_fracTime holds the full start-to-target distance and is added to the lerp fraction once
+    /// m_fracDist holds the full start-to-target distance and is added to the lerp fraction once
     /// per frame. For example, a distance of 0.25 reaches the target in four frames. Vector3.Lerp
     /// clamps past 1, so overshoot stays on the target.
     /// </summary>
-    float m_fracTime = 0.0f;
+    float m_fracDist = 0.0f;
     float m_coveredDist = 0.0f;
     float m_coveredScale = 0.0f;
     float m_fracScale = 0.0f;
@@ -52,7 +52,7 @@ public class BubbleManager : MonoBehaviour
         if (Vector3.Distance(transform.localPosition, m_targetTransform.localPosition) > m_epsilon)
         {
             // advance of the frame
-            m_coveredDist += m_fracTime;
+            m_coveredDist += m_fracDist;
             // Scale advances by its own step, but only while the position is still farther than
             // m_epsilon from the target.
             m_coveredScale += m_fracScale;
@@ -78,7 +78,7 @@ public class BubbleManager : MonoBehaviour
         m_coveredScale = 0.0f;
 
         // calculate the total distance to the target
-        m_fracTime = Vector3.Distance(m_initPosition, m_targetTransform.localPosition);
+        m_fracDist = Vector3.Distance(m_initPosition, m_targetTransform.localPosition);
 
         // calculate the total distance to the target
         m_fracScale = Vector3.Distance(m_initScale, m_targetTransform.localScale);

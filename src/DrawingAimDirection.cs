@@ -32,13 +32,13 @@ public class DrawingAimDirection : MonoBehaviour
     void Inputs()
     {
         // Get horizontal input
-        float m_horizInput = Input.GetAxis("Horizontal");
+        float _horizInput = Input.GetAxis("Horizontal");
 
         // Get vertical input
-        float m_verticInput = Input.GetAxis("Vertical");
+        float _verticInput = Input.GetAxis("Vertical");
 
         // constuct the direction from the inputs
-        m_direction = (m_verticInput > 0) ? new Vector2(m_horizInput, m_verticInput) : Vector2.zero;
+        m_direction = (_verticInput > 0) ? new Vector2(_horizInput, _verticInput) : Vector2.zero;
 
         // Normalize the direction
         m_direction.Normalize();

@@ -97,10 +97,10 @@ public class ShellManager : MonoBehaviour
     {
         if (m_picked)
         {
-            bool _tmp = m_playerMove.IsAnimationRotated();
-            if (_tmp != m_pRotated)
+            bool _rotated = m_playerMove.IsAnimationRotated();
+            if (_rotated != m_pRotated)
             {
-                if (_tmp)
+                if (_rotated)
                 {
                     // Mirrors the horizontal offset when the player faces the other way.
                     transform.localPosition = new Vector2(-m_shellOffset.x, m_shellOffset.y);

@@ -99,22 +99,22 @@ public class Shoal : MonoBehaviour
         GameObject[] backgroundFishes = new GameObject[randomFishes]; //Background array of fishes initialization
         for (int i = 0; i < frontFishes.Length; i++)
         {
-            float f = Random.Range(0.15f, 0.25f);
-            float f2 = Random.Range(-1f, 1f);
-            float am = Random.Range(-1.5f, 3.5f);
-            frontFishes[i] = Instantiate(frontFish, transform.position - new Vector3(0, 0.5f) + new Vector3(f2, am) + (Vector3)Offset, Quaternion.identity);
-            frontFishes[i].transform.localScale = new Vector3(f, f, 1f);
+            float scale = Random.Range(0.15f, 0.25f);
+            float spreadX = Random.Range(-1f, 1f);
+            float spreadY = Random.Range(-1.5f, 3.5f);
+            frontFishes[i] = Instantiate(frontFish, transform.position - new Vector3(0, 0.5f) + new Vector3(spreadX, spreadY) + (Vector3)Offset, Quaternion.identity);
+            frontFishes[i].transform.localScale = new Vector3(scale, scale, 1f);
             frontFishes[i].GetComponent<SpriteRenderer>().sortingOrder = i + 1;
         }
 
         for (int j = 0; j < backgroundFishes.Length; j++)
         {
-            float f = Random.Range(0.15f, 0.25f);
-            float f2 = Random.Range(-1f, 1f);
-            float am = Random.Range(-1.5f, 3.5f);
+            float scale = Random.Range(0.15f, 0.25f);
+            float spreadX = Random.Range(-1f, 1f);
+            float spreadY = Random.Range(-1.5f, 3.5f);
             // The extra 1 on z places background fish behind the front layer at the same spread.
-            backgroundFishes[j] = Instantiate(backgroundFish, transform.position - new Vector3(0, 0.5f) + new Vector3(f2, am) + (Vector3)Offset + new Vector3(0f, 0f, 1f), Quaternion.identity);
-            backgroundFishes[j].transform.localScale = new Vector3(f, f, 1f);
+            backgroundFishes[j] = Instantiate(backgroundFish, transform.position - new Vector3(0, 0.5f) + new Vector3(spreadX, spreadY) + (Vector3)Offset + new Vector3(0f, 0f, 1f), Quaternion.identity);
+            backgroundFishes[j].transform.localScale = new Vector3(scale, scale, 1f);
             backgroundFishes[j].GetComponent<SpriteRenderer>().sortingOrder = j + 1;
         }
 
