@@ -110,7 +110,7 @@ public class BubbleManager : MonoBehaviour
 
         // Invoke still fires on a disabled component, so DeleteFx hides the particles 20 seconds
         // later.
-        Invoke("DeleteFx", 20f); ;
+        Invoke("DeleteFx", 20f);
     }
 
     void DeleteFx()
