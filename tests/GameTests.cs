@@ -6,10 +6,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job played from the start through the example's scenes, as the start plays a script; here
-/// the script's lines are separated by ';'.
+/// Each part of the game played from the start through the example's scenes, as the start plays a
+/// script; here the script's lines are separated by ';'.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     /// <summary>
     /// From the menu through the story and the tutorial into the level.
